@@ -72,3 +72,8 @@ public enum SellRowType
     m,
     i,
 };
+
+public class Resource
+{
+	public long amount;
+}
