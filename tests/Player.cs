@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 
 // Runs the built Player in a working directory of its own (the game keeps its state in statics and PlayerPrefs.txt).
 static class Player {
@@ -19,5 +21,13 @@ static class Player {
 		string output = player.StandardOutput.ReadToEnd();
 		player.WaitForExit();
 		return output.Split('\n', StringSplitOptions.RemoveEmptyEntries);
+	}
+
+	// As if the game had been closed that many seconds longer: moves the saved LogOutTime back.
+	public static void Away (string directory, int seconds) {
+		string file = Path.Combine(directory, "PlayerPrefs.txt");
+		const string key = "LogOutTimeString=";
+		File.WriteAllLines(file, File.ReadAllLines(file).Select(line => !line.StartsWith(key) ? line
+			: key + DateTime.Parse(line.Substring(key.Length), CultureInfo.InvariantCulture).AddSeconds(-seconds).ToString(CultureInfo.InvariantCulture)));
 	}
 }
