@@ -1,11 +1,11 @@
 using UnityEngine;
 
 public class Warehouse {
-	private Resource[] resources = New(9);
-	private Resource[] mResources = New(8);
-	private Resource[] iResources = New(3);
+	private Resource[] resources = Create(9);
+	private Resource[] mResources = Create(8);
+	private Resource[] iResources = Create(3);
 
-	static Resource[] New (int count) {
+	static Resource[] Create (int count) {
 		Resource[] r = new Resource[count];
 		for (int i = 0 ; i < count ; ++i)
 			r[i] = new Resource();

@@ -8,7 +8,6 @@ public class WorkshopRow : MonoBehaviour
     public GameObject unlockPanel;
     public Image image;
     public Image timeImg;
-    public Text nameText;
     public Text unlockCostText;
 
     [System.NonSerialized]
@@ -18,7 +17,6 @@ public class WorkshopRow : MonoBehaviour
     {
         w = _w;
         image.sprite = Game.GetResourceSprite(w.mType);
-        nameText.text = w.name;
         unlockCostText.text = Game.FancyNumbers(w.unlockCost);
         go.SetActive(w.unlocked);
         unlockPanel.SetActive(false);
