@@ -39,7 +39,7 @@ static class Program {
 			Application.Quit();
 		} else if (words.Length > 2 && words[1] == "=") {
 			object owner = Owner(words[0], out Type type, out string name);
-			MemberInfo member = type.GetMember(name, members)[0];
+			MemberInfo member = Member(type, name);
 			string value = string.Join(" ", words.Skip(2));
 			if (member is FieldInfo field)
 				field.SetValue(owner, Convert(value, field.FieldType));
@@ -72,12 +72,16 @@ static class Program {
 
 	static object Get (object owner, Type type, string part) {
 		string[] pieces = part.Split('[', ']');
-		MemberInfo member = type.GetMember(pieces[0], members).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo)
-			?? throw new Exception("no member " + pieces[0] + " in " + type.Name);
+		MemberInfo member = Member(type, pieces[0]);
 		object value = member is FieldInfo field ? field.GetValue(owner) : ((PropertyInfo) member).GetValue(owner);
 		for (int i = 1 ; i < pieces.Length ; i += 2)
 			value = ((IList) value)[int.Parse(pieces[i])];
 		return value;
+	}
+
+	static MemberInfo Member (Type type, string name) {
+		return type.GetMember(name, members).FirstOrDefault(m => m is FieldInfo || m is PropertyInfo)
+			?? throw new Exception("no member " + name + " in " + type.Name);
 	}
 
 	static object Call (object owner, Type type, string name, string[] args, out bool returns) {
