@@ -164,8 +164,10 @@ public class JobTests {
 		Player.Away(directory, 100);
 		string[] output = Player.RunIn(directory, "Whouse.rows[0].amountText.text", "Workshops.rows[0].w.stock",
 			"Whouse.mRows[0].amountText.text", "Game.gold", "Whouse.iRows[0].amountText.text", "BlackMarket.rows[0].b.timeLeft");
-		Assert.Equal(new[] { "50", "0", "0", "40", "100" }, output.Take(5));
-		Assert.InRange(float.Parse(output[5], System.Globalization.CultureInfo.InvariantCulture), 498, 500);
+		// The time away is a second or two more than 100 s: the saved time is whole seconds, and starting takes a moment.
+		Assert.InRange(int.Parse(output[0]), 50, 51);
+		Assert.Equal(new[] { "0", "0", "40", "100" }, output.Skip(1).Take(4));
+		Assert.InRange(float.Parse(output[5], System.Globalization.CultureInfo.InvariantCulture), 496, 500);
 	}
 
 	[Fact]

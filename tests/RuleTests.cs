@@ -50,7 +50,7 @@ public class RuleTests {
 		Player.Away(directory, 700);
 		string[] output = Player.RunIn(directory, "Whouse.rows[0].amountText.text", "wait 0.1", "Workers.rows[0].w.speed",
 			"Game.priceBuffActive", "BlackMarket.rows[0].buyPanel.activeSelf", "BlackMarket.rows[1].buyPanel.activeSelf");
-		Assert.InRange(int.Parse(output[0]), 649, 650);
+		Assert.InRange(int.Parse(output[0]), 649, 651);
 		Assert.Equal(new[] { "2", "False", "True", "True" }, output.Skip(1));
 	}
 
