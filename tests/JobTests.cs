@@ -28,9 +28,11 @@ public class JobTests {
 
 	[Fact]
 	public void HiredWorkersGatherEverySpeedSeconds () {
-		Assert.Equal(new[] { "Picker - 2", "5", "2", "4" }, Player.Run(
+		Assert.Equal(new[] { "Picker - 2", "5", "2", "4", "3000000002", "0", "3.0B" }, Player.Run(
 			"Game.gold = 25", "Workers.rows[0].Hire", "Workers.rows[0].Hire", "Workers.rows[0].nameText.text", "Game.gold",
-			"wait 2.1", "Whouse.rows[0].amountText.text", "wait 2", "Whouse.rows[0].amountText.text"));
+			"wait 2.1", "Whouse.rows[0].amountText.text", "wait 2", "Whouse.rows[0].amountText.text",
+			"Game.gold = 30000000000", "Game.OnTapBuyMulti", "Game.OnTapBuyMulti", "Game.OnTapBuyMulti", "Game.OnTapBuyMulti",
+			"Workers.rows[0].Hire", "Workers.rows[0].w.count", "Game.gold", "wait 2.1", "Whouse.rows[0].amountText.text"));
 	}
 
 	[Fact]
@@ -60,16 +62,17 @@ public class JobTests {
 
 	[Fact]
 	public void WorkshopIsUnlockedStaffedLoadedAndProducesUntilOutOfStock () {
-		Assert.Equal(new[] { "0", "True", "True", "True", "True", "True", "0", "2", "3", "3", "2", "1", "False", "3", "True", "False" }, Player.Run(
+		Assert.Equal(new[] { "0", "True", "True", "True", "True", "True", "0", "2", "3", "3", "2", "1", "False", "3", "True", "False", "3.3B" }, Player.Run(
 			"Game.gold = 100", "Workshops.rows[0].Unlock", "Game.gold", "Workshops.rows[0].go.activeSelf",
 			"Whouse.mRows[0].gameObject.activeSelf", "Transporters.mSellAllowRows[0].go.activeSelf", "Workshops.rows[1].unlockPanel.activeSelf",
 			"Workshops.rows[0].Select", "WorkshopUI.topPanel.activeSelf",
 			"Game.diamond = 1", "WorkshopUI.Buy", "Game.diamond", "WorkshopUI.costText.text",
 			"Game.warehouse.Adjust wood 6", "WorkshopUI.OnTouch", "WorkshopUI.slider.value = 0.5", "WorkshopUI.OnSliderChange",
-			"WorkshopUI.RemoveTouch", "WorkshopUI.stockText.text", "Whouse.rows[1].amountText.text",
+			"WorkshopUI.RemoveTouch", "WorkshopUI.OnTouch", "WorkshopUI.RemoveTouch", "WorkshopUI.stockText.text", "Whouse.rows[1].amountText.text",
 			"wait 1.1", "Whouse.mRows[0].amountText.text", "Workshops.rows[0].w.stock", "Workshops.rows[0].warningImg.activeSelf",
 			"wait 1.5", "Whouse.mRows[0].amountText.text", "Workshops.rows[0].warningImg.activeSelf",
-			"Workshops.rows[0].Select", "WorkshopUI.topPanel.activeSelf"));
+			"Workshops.rows[0].Select", "WorkshopUI.topPanel.activeSelf", "Workshops.rows[0].Select",
+			"Workshops.rows[0].w.cost = 3000000000", "Game.diamond = 3000000000", "WorkshopUI.Buy", "WorkshopUI.costText.text"));
 	}
 
 	[Fact]
@@ -90,8 +93,8 @@ public class JobTests {
 			"Dock.importRows[0].Unlock", "Whouse.iRows[0].go.activeSelf", "Dock.importRows[1].unlockPanel.activeSelf",
 			"Dock.AdjustImport", "Dock.importAdjustRows[0].OnTouch", "Dock.importAdjustRows[0].slider.value = 100", "wait 0.1",
 			"Dock.importAdjustRows[0].RemoveTouch", "Dock.importCostText.text",
-			"Dock.OnTouch", "Dock.slider.value = 1", "Dock.OnValueChange", "Dock.RemoveTouch", "Dock.budgetText.text",
-			"wait 60", "Whouse.iRows[0].amountText.text", "Dock.budgetText.text"));
+			"Dock.OnTouch", "Dock.slider.value = 1", "Dock.OnValueChange", "Dock.RemoveTouch",
+			"Game.gold = 1000", "Dock.OnTouch", "Dock.RemoveTouch", "Dock.budgetText.text", "wait 60", "Whouse.iRows[0].amountText.text", "Dock.budgetText.text"));
 	}
 
 	[Fact]
@@ -113,16 +116,22 @@ public class JobTests {
 			"Advert.RandomBonus", "wait 0.02", "Message.current.heading.text", "Game.gold", "Game.diamond");
 		Assert.Equal(new[] { "True", "10", "You Have Gained", "20", "20", "Advertisement Couldn't Loaded", "You Have Gained" }, output.Take(7));
 		Assert.True(output[7] == "5000" ^ output[8] != "0");
+		// With 2 units a second, below the prices of wood and honey, each kind of bonus still gives something.
+		string[] bonuses = Player.Run(new[] { "Workers.rows[0].w.count = 4", "Game.gold = 10001500", "R.rows[1].Unlock", "Dock.UnlockDock",
+			"Dock.importRows[0].Unlock" }.Concat(Enumerable.Repeat(new[] { "Advert.RandomBonus", "wait 0.02", "Message.current.amount.text",
+			"Message.current.Close" }, 12).SelectMany(bonus => bonus)).ToArray());
+		Assert.Equal(12, bonuses.Count(amount => long.Parse(amount) > 0));
 	}
 
 	[Fact]
 	public void ScoreAndDiamondsAreBoughtBehindConfirm () {
 		Assert.Equal(new[] { "True", "Do you Want To Add 20 Score Points This Will Cost You 20.0M Diamonds ?", "False", "0",
-			"20", "0", "Sprites/Prizes/2", "3", "0" }, Player.Run(
+			"20", "0", "Sprites/Prizes/2", "3", "0", "0", "3020" }, Player.Run(
 			"Game.diamond = 20000000", "Game.OnTapBuyMulti", "Game.OnTapBuyMulti", "Score.BuyScore", "Confirm.panel.activeSelf", "Confirm.text.text",
 			"Confirm.OnClickNo", "Confirm.panel.activeSelf", "Score.score",
 			"Score.BuyScore", "Confirm.OnClickYes", "Score.scoreText.text", "Game.diamond", "Score.scoreImg.sprite.name",
-			"Game.gold = 3000000", "Score.BuyDiamod", "Confirm.OnClickYes", "Game.diamond", "Game.gold"));
+			"Game.gold = 3000000", "Score.BuyDiamod", "Confirm.OnClickYes", "Game.diamond", "Game.gold",
+			"Game.OnTapBuyMulti", "Game.OnTapBuyMulti", "Game.diamond = 3000000000", "Score.BuyScore", "Confirm.OnClickYes", "Game.diamond", "Score.score"));
 	}
 
 	[Fact]

@@ -109,6 +109,7 @@ public class Advert : MonoBehaviour {
             {
                 BlackMarket.current.blackMarketPanel.SetActive(false);
                 Message.Send("Advertisement Couldn't Loaded");
+                randomBonus = false;
                 yield break;
             }
             yield return null;
@@ -178,7 +179,7 @@ public class Advert : MonoBehaviour {
                 int price = Dock.current.importableGoods[index].sellPrice;
                 if (Game.priceBuffActive)
                     price *= 2;
-                long amount = incomePerSec / price * time;
+                long amount = incomePerSec * time / price;
                 IResourceType type = Dock.current.importableGoods[index].type;
                 Game.warehouse.Adjust(type, amount);
                 Message.SendImg("You Have Gained", Game.FancyNumbers(amount), Game.GetResourceSprite(type));
@@ -207,7 +208,7 @@ public class Advert : MonoBehaviour {
             int price = R.prices[index];
             if (Game.priceBuffActive)
                 price *= 2;
-            long amount = incomePerSec / price * time;
+            long amount = incomePerSec * time / price;
 
             Game.warehouse.Adjust((RawResourceType)index, amount);
             Message.SendImg("You Have Gained", Game.FancyNumbers(amount), Game.GetResourceSprite((RawResourceType)index));

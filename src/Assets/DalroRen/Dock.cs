@@ -321,6 +321,7 @@ public class Dock : MonoBehaviour
         importBudget += addToBudget;
         Game.SetGold(-addToBudget);
         budgetText.text = Game.FancyNumbers(importBudget);
+        addToBudget = 0;
     }
 }
 

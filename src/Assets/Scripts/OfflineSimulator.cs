@@ -60,7 +60,7 @@ public class OfflineSimulator : MonoBehaviour
                 {
                     tempOff -= w.speedLeft;
                     w.speedLeft = 0;
-                    int amount = 0;
+                    long amount = 0;
                     amount += w.collectPower * w.count;
                     Game.warehouse.Adjust(w.type,w.collectPower * w.count);
                     w.speedLeft = w.speed;

@@ -65,9 +65,9 @@ public class Score : MonoBehaviour {
 		if ((buyAmount <= 0))
 			Message.NotEnoughDiamond();
 		else {
-			Confirm.Validate("Do you Want To Add " + buyAmount + " Score Points This Will Cost You " + (Game.FancyNumbers(buyAmount * 1000000)) + " Diamonds ?",
+			Confirm.Validate("Do you Want To Add " + buyAmount + " Score Points This Will Cost You " + (Game.FancyNumbers(buyAmount * 1000000L)) + " Diamonds ?",
 				() => {
-					Game.SetDiamond(-(buyAmount* 1000000));
+					Game.SetDiamond(-(buyAmount* 1000000L));
 					AddScore(buyAmount);
 				});
 		}

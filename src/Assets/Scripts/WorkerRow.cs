@@ -27,7 +27,7 @@ public class WorkerRow : MonoBehaviour {
 			return;
 		}
 		Game.SetGold(-(buyAmount * w.cost));
-		w.count += (int) buyAmount;
+		w.count += buyAmount;
 		nameText.text = w.name + " - " + Game.FancyNumbers(w.count);
 	}
 }

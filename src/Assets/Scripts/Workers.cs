@@ -5,7 +5,7 @@ using UnityEngine;
 public class Worker {
 	public string name;
 	public RawResourceType type;
-	public int count;
+	public long count;
 	public int collectPower;
 	public int cost;
 	public float speed;
@@ -35,13 +35,13 @@ public class Worker {
 	}
 
 	public void Save () {
-		SaveManager.SaveInt(name + "WorkerCount", count);
+		SaveManager.SaveLong(name + "WorkerCount", count);
 		SaveManager.SaveFloat(name + "WorkerSpeedLeft", speedLeft);
 		SaveManager.SaveInt(name + "WorkerCollectPower", collectPower);
 	}
 
 	public void Load () {
-		count = SaveManager.LoadInt(name + "WorkerCount", 0);
+		count = SaveManager.LoadLong(name + "WorkerCount", 0);
 		speedLeft = SaveManager.LoadFloat(name + "WorkerSpeedLeft", 0);
 		collectPower = SaveManager.LoadInt(name + "WorkerCollectPower", collectPower);
 	}

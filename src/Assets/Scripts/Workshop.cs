@@ -271,7 +271,7 @@ public class Workshop
                 Game.SetDiamond(-cost);
                 count++;
                 WorkshopUI.current.countText.text = "Count\n" + Game.FancyNumbers(count);
-                cost = Mathf.CeilToInt(cost * 110f / 100f);
+                cost = (long)System.Math.Ceiling(cost * 110d / 100d);
                 WorkshopUI.current.costText.text = Game.FancyNumbers(cost);
             }
             else

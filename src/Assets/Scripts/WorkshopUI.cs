@@ -124,6 +124,7 @@ public class WorkshopUI : MonoBehaviour
         }
         rawMatText.text = Game.FancyNumbers(selected.GetRawMatAmount());
         stockText.text = Game.FancyNumbers(selected.stock);
+        currentAmount = 0;
         slider.value = 0f;
         selected.CheckProduction();
     }
