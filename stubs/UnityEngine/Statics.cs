@@ -15,8 +15,6 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
-		public static int CeilToInt (float f) => (int) Math.Ceiling(f);
-
 		public static float Abs (float f) => Math.Abs(f);
 	}
 
