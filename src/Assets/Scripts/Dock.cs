@@ -93,24 +93,24 @@ public class Dock : MonoBehaviour
         importAdjustRow = Resources.Load<RectTransform>("Prefabs/importAdjustRow");
         importRow = Resources.Load<RectTransform>("Prefabs/importRow");
         int i = 0;
-        foreach (Import i2 in importableGoods)
+        foreach (Import import in importableGoods)
         {
             //Import Adjust Row
             RectTransform rt = Instantiate(importAdjustRow);
             rt.SetParent(importAdjustContent);
             ImportAdjustRow adjustRow = rt.GetComponent<ImportAdjustRow>();
-            importAdjustRows[(int)i2.type] = adjustRow;
-            adjustRow.Create(i2);
+            importAdjustRows[(int)import.type] = adjustRow;
+            adjustRow.Create(import);
 
             //Import Row
             RectTransform rt2 = Instantiate(importRow);
             rt2.SetParent(importRowContent);
             ImportRow row = rt2.GetComponent<ImportRow>();
-            importRows[(int)i2.type] = row;
-            row.Create(i2);
+            importRows[(int)import.type] = row;
+            row.Create(import);
 
-            if (i2.unlocked)
-                i = (int)i2.type + 1;
+            if (import.unlocked)
+                i = (int)import.type + 1;
         }
 
         if(SaveManager.firstRun)

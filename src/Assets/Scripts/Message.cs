@@ -45,8 +45,8 @@ public class Message : MonoBehaviour
 		if (startCo)
 		{
 			startCo = false;
-			StopCoroutine ("s");
-			StartCoroutine ("s");
+			StopCoroutine ("ShowAndFade");
+			StartCoroutine ("ShowAndFade");
 		}
 	}
 
@@ -81,7 +81,7 @@ public class Message : MonoBehaviour
 
 	public void Close()
 	{
-		StopCoroutine ("s");
+		StopCoroutine ("ShowAndFade");
 		Color bg;
 		Color txt;
 		bg = current.messagePanel.color;
@@ -96,7 +96,7 @@ public class Message : MonoBehaviour
 		gainShowing = false;
 	}
 
-	IEnumerator s()
+	IEnumerator ShowAndFade()
 	{
 		float timeStayOn = 1;
 		if (current.messagePanel.gameObject.activeSelf)

@@ -8,7 +8,7 @@ public class ResourceRow : MonoBehaviour {
 	public RectTransform unlockRect;
 	public RawResourceType type;
 	public Image timeImage;
-	private RectTransform ra;
+	private RectTransform rowRect;
 	public Image image;
 	private bool unlocked;
 
@@ -28,23 +28,23 @@ public class ResourceRow : MonoBehaviour {
 		unlocked = R.allowedResources[(int) t];
 		cost = R.unlockCosts[(int) t];
 		unlockAmountText.text = Game.FancyNumbers(cost);
-		ra = GetComponent<RectTransform>();
+		rowRect = GetComponent<RectTransform>();
 	}
 
 	public void Click () {
 		if (unlocked) {
-			FloatTexta(Game.tapPower);
+			FloatAmount(Game.tapPower);
 			Game.warehouse.Adjust(type, Game.tapPower);
 		}
 	}
 
 	float top;
 	Vector2 size;
-	public void FloatTexta (int i) {
+	public void FloatAmount (int i) {
 		if (R.current.floatingContent.gameObject.activeInHierarchy) {
-			top = ra.position.y + ra.rect.height/2;
-			size = new Vector2(ra.rect.width/2, ra.rect.height/3);
-			Vector3 position = new Vector3(ra.position.x, top, 0);
+			top = rowRect.position.y + rowRect.rect.height/2;
+			size = new Vector2(rowRect.rect.width/2, rowRect.rect.height/3);
+			Vector3 position = new Vector3(rowRect.position.x, top, 0);
 			FloatText.FloatRawResource(type, Game.FancyNumbers(i), top, size, position);
 		}
 	}
