@@ -42,7 +42,7 @@ public class R : MonoBehaviour {
 
     if (SaveManager.firstRun){
     	for (int i = 0 ; i < 9 ; ++i) {
-	    	allowedResources[i] = i == 0 ? true : false;
+	    	allowedResources[i] = i == 0;
 	    }
     }
 
@@ -60,7 +60,7 @@ public class R : MonoBehaviour {
 	public void CreateRows () {
 		for (int i = 0 ; i < 9 ; ++i) {
 			RawResourceType type = (RawResourceType) i;
-			RectTransform newRow = (RectTransform) Instantiate(resourceRow);
+			RectTransform newRow = Instantiate(resourceRow);
 			newRow.SetParent(content);
 			ResourceRow row = newRow.GetComponent<ResourceRow>();
 			row.Create(type);

@@ -40,7 +40,6 @@ public class Game : MonoBehaviour
 	public static long t = 1000000000000;
 	public static long t10 = 10000000000000;
 	public static long t100 = 100000000000000;
-    private static Action ac;
 
 	void Awake()
 	{

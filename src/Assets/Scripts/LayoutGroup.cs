@@ -11,7 +11,6 @@ public class LayoutGroup : MonoBehaviour
 	RectTransform parent,myRect;
 	GridLayoutGroup grid;
 	ContentSizeFitter csf;
-	RectTransform r;
 
 	bool initialized;
 
@@ -86,7 +85,7 @@ public class LayoutGroup : MonoBehaviour
 			if (selfCalculate)
 				yield break;
 			float scrollRectTop = parent.transform.position.y + parent.rect.height / 2;
-			transform.transform.position = new Vector3 (myRect.position.x, scrollRectTop - myRect.rect.height / 2, 0);
+			transform.position = new Vector3 (myRect.position.x, scrollRectTop - myRect.rect.height / 2, 0);
 		}
 	}
 

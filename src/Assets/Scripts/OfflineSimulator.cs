@@ -60,12 +60,9 @@ public class OfflineSimulator : MonoBehaviour
                 {
                     tempOff -= w.speedLeft;
                     w.speedLeft = 0;
-                    long amount = 0;
-                    amount += w.collectPower * w.count;
                     Game.warehouse.Adjust(w.type,w.collectPower * w.count);
                     w.speedLeft = w.speed;
                     int div = (int)(tempOff / w.speed);
-                    amount += w.collectPower * w.count * div;
                     Game.warehouse.Adjust(w.type, w.collectPower  * w.count * div);
                     tempOff -= w.speed * div;
                     if (tempOff > 0)
@@ -130,8 +127,7 @@ public class OfflineSimulator : MonoBehaviour
 
 	void CalculateOffMProduction()
 	{
-        float off = Game.offTime;
-        OffMProduction(off);
+        OffMProduction(Game.offTime);
 	}
 
 	void CalculateOffSales()
@@ -180,27 +176,26 @@ public class OfflineSimulator : MonoBehaviour
 
     void OffImport(float off)
     {
-        float OffCalc = off;
         if (Dock.current.shipCount > 0)
         {
-            if (Dock.current.importTimeLeft > OffCalc)
-                Dock.current.importTimeLeft -= OffCalc;
+            if (Dock.current.importTimeLeft > off)
+                Dock.current.importTimeLeft -= off;
             else
             {
-                OffCalc -= Dock.current.importTimeLeft;
+                off -= Dock.current.importTimeLeft;
                 Dock.current.importTimeLeft = 0;
                 Dock.current.Import();
-                int div = (int)(OffCalc / Dock.current.importTime);
+                int div = (int)(off / Dock.current.importTime);
                 int divH = div;
                 while (div > 0)
                 {
                     Dock.current.Import();
                     div--;
                 }
-                OffCalc -= Dock.current.importTime * divH;
+                off -= Dock.current.importTime * divH;
                 Dock.current.importTimeLeft = Dock.current.importTime;
-                if (OffCalc > 0)
-                    Dock.current.importTimeLeft -= OffCalc;
+                if (off > 0)
+                    Dock.current.importTimeLeft -= off;
             }
         }
     }

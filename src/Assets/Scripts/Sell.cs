@@ -12,7 +12,7 @@ public class Sell : MonoBehaviour {
 		sellRow = Resources.Load<RectTransform>("Prefabs/sellRow");
 
 		for (int i = 0 ; i < 9 ; ++i) {
-			RectTransform newRow = (RectTransform) Instantiate(sellRow);
+			RectTransform newRow = Instantiate(sellRow);
 			newRow.SetParent(content);
 			SellRow row = newRow.GetComponent<SellRow>();
 			RawResourceType type = (RawResourceType) i;
@@ -21,7 +21,7 @@ public class Sell : MonoBehaviour {
 		}
 
 		for (int i = 0 ; i < 3 ; ++i) {
-			RectTransform newRow = (RectTransform) Instantiate(sellRow);
+			RectTransform newRow = Instantiate(sellRow);
 			newRow.SetParent(content);
 			SellRow row = newRow.GetComponent<SellRow>();
 			IResourceType type = (IResourceType) i;
@@ -30,7 +30,7 @@ public class Sell : MonoBehaviour {
 		}
 
 		for (int i = 0 ; i < 8 ; ++i) {
-			RectTransform newRow = (RectTransform) Instantiate(sellRow);
+			RectTransform newRow = Instantiate(sellRow);
 			newRow.SetParent(content);
 			SellRow row = newRow.GetComponent<SellRow>();
 			MResourceType type = (MResourceType) i;

@@ -23,7 +23,7 @@ public class TransporterRow : MonoBehaviour {
 
 	public void Hire () {
 		int multi = Game.buyMulti;
-		long buyAmount = (long) (Game.gold/t.cost);
+		long buyAmount = Game.gold/t.cost;
 		if (multi <= 100 && buyAmount > multi) {
 			buyAmount = multi;
 		}

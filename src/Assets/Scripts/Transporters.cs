@@ -183,7 +183,7 @@ public class Transporters : MonoBehaviour {
 
 		for (int i = 0 ; i < resourceSellable.Length ; ++i) {
 			RawResourceType type = (RawResourceType) i;
-			RectTransform newRow = (RectTransform) Instantiate(sellAllowRow);
+			RectTransform newRow = Instantiate(sellAllowRow);
 			newRow.SetParent(sellAbleContent);
 			SellAllowRow row = newRow.GetComponent<SellAllowRow>();
 			rawSellAllowRows[i] = row;
@@ -192,7 +192,7 @@ public class Transporters : MonoBehaviour {
 
 		for (int i = 0 ; i < mResourceSellable.Length ; ++i) {
 			MResourceType type = (MResourceType) i;
-			RectTransform newRow = (RectTransform) Instantiate(sellAllowRow);
+			RectTransform newRow = Instantiate(sellAllowRow);
 			newRow.SetParent(sellAbleContent);
 			SellAllowRow row = newRow.GetComponent<SellAllowRow>();
 			mSellAllowRows[i] = row;
@@ -200,12 +200,12 @@ public class Transporters : MonoBehaviour {
 		}
 
 		foreach (Transporter t in transporters) {
-			RectTransform newRow = (RectTransform) Instantiate(transporterRow);
+			RectTransform newRow = Instantiate(transporterRow);
 			newRow.SetParent(transportersContent);
 			TransporterRow row = newRow.GetComponent<TransporterRow>();
 			row.Create(t);
 			rows[0] = row;
-			if (SaveManager.firstRun == true) {
+			if (SaveManager.firstRun) {
 				t.speedLeft = t.speed;
 			}
 		}

@@ -9,7 +9,7 @@ public class Upgrades : MonoBehaviour {
 		upgradeRow = Resources.Load<RectTransform>("Prefabs/upgradeRow");
 
 		for (int i = 0 ; i < 9 ; ++i) {
-			RectTransform newRow = (RectTransform) Instantiate(upgradeRow);
+			RectTransform newRow = Instantiate(upgradeRow);
 			newRow.SetParent(content);
 			UpgradeRow row = newRow.GetComponent<UpgradeRow>();
 			row.Create(Workers.rows[i].w);

@@ -31,7 +31,7 @@ public class Whouse : MonoBehaviour {
 	}
 
 	WhouseRow CreateRow (Sprite s, Resource r) {
-		RectTransform newRow = (RectTransform) Instantiate(whouseRow);
+		RectTransform newRow = Instantiate(whouseRow);
 		newRow.SetParent(content);
 		WhouseRow row = newRow.GetComponent<WhouseRow>();
 		row.image.sprite = s;

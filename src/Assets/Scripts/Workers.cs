@@ -62,7 +62,7 @@ public class Workers : MonoBehaviour {
 		workerRow = Resources.Load<RectTransform>("Prefabs/workerRow");
 
 		foreach (Worker w in workers) {
-			RectTransform newRow = (RectTransform) Instantiate(workerRow);
+			RectTransform newRow = Instantiate(workerRow);
 			newRow.SetParent(content);
 			WorkerRow row = newRow.GetComponent<WorkerRow>();
 			row.Create(w);

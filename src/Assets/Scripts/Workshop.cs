@@ -27,7 +27,7 @@ public class Workshops : MonoBehaviour {
         foreach (Workshop w in workshops)
         {
             w.no = workshops.IndexOf(w);
-            RectTransform rt = Instantiate(workshopRow) as RectTransform;
+            RectTransform rt = Instantiate(workshopRow);
             rt.SetParent(content);
             WorkshopRow wr = rt.GetComponent<WorkshopRow>();
             wr.Create(w);
