@@ -158,7 +158,7 @@ public class Advert : MonoBehaviour {
         if (Game.Roll(diamondOddsPercent))
         {
             long amount = incomePerSec * time;
-            long diamondAmount = amount/1000000;//Convert to one million amount to emeralds.
+            long diamondAmount = amount/Game.m;//Convert to one million amount to emeralds.
 
             if (diamondAmount <= 5)
                 diamondAmount = Random.Range(1, 6);//Range(Min Inclusive, Max Exclusive)

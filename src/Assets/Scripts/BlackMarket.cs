@@ -81,9 +81,9 @@ public class BlackMarket : MonoBehaviour {
         while (x > 0)
         {
             x--;
-            if (Game.gold >= 1000000)
+            if (Game.gold >= Game.m)
             {
-                Game.SetGold(-1000000);
+                Game.SetGold(-Game.m);
                 Game.SetDiamond(1);
             }
             else

@@ -57,7 +57,7 @@ public class Score : MonoBehaviour {
 	}
 
 	public void BuyScore () {
-		int buyAmount = (int)(Game.diamond / 1000000);
+		int buyAmount = (int)(Game.diamond / Game.m);
 		if (Game.buyMulti <= 100 && buyAmount > Game.buyMulti) {
 			buyAmount = Game.buyMulti;
 		}
@@ -65,16 +65,16 @@ public class Score : MonoBehaviour {
 		if ((buyAmount <= 0))
 			Message.NotEnoughDiamond();
 		else {
-			Confirm.Validate("Do you Want To Add " + buyAmount + " Score Points This Will Cost You " + (Game.FancyNumbers(buyAmount * 1000000L)) + " Diamonds ?",
+			Confirm.Validate("Do you Want To Add " + buyAmount + " Score Points This Will Cost You " + (Game.FancyNumbers(buyAmount * Game.m)) + " Diamonds ?",
 				() => {
-					Game.SetDiamond(-(buyAmount* 1000000L));
+					Game.SetDiamond(-(buyAmount * Game.m));
 					AddScore(buyAmount);
 				});
 		}
 	}
 
 	public void BuyDiamod () {
-		long buyAmount = Game.gold / 1000000;
+		long buyAmount = Game.gold / Game.m;
 		if (Game.buyMulti <= 100 && buyAmount > Game.buyMulti) {
 			buyAmount = Game.buyMulti;
 		}
@@ -82,7 +82,7 @@ public class Score : MonoBehaviour {
 		if ((buyAmount <= 0))
 			Message.NotEnoughGold();
 		else {
-			long cost = buyAmount * 1000000;
+			long cost = buyAmount * Game.m;
 			Confirm.Validate("Do you Want To Buy " + buyAmount + " Diamonds This Will Cost You " + Game.FancyNumbers(cost) + " Gold Pieces ?", 
 				() => {
 					Game.SetGold(-cost);
