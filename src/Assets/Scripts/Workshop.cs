@@ -142,7 +142,7 @@ public class Workshop
                         Game.warehouse.Adjust(mType, actionCountFinal * productionAmount);
                         if (selectedWorkshop)
                         {
-                            if(WorkshopUI.touch) { } else WorkshopUI.current.stockText.text = Game.FancyNumbers(stock);
+                            if (!WorkshopUI.touch) WorkshopUI.current.stockText.text = Game.FancyNumbers(stock);
                             if (WorkshopUI.current.arrowImg.gameObject.activeInHierarchy) WorkshopUI.current.arrowImg.fillAmount = 0f;
                         }
                         if (row.timeImg.gameObject.activeInHierarchy) row.timeImg.fillAmount = 0;
@@ -180,7 +180,7 @@ public class Workshop
                         Game.warehouse.Adjust(mType, actionCount * productionAmount);
                         if (selectedWorkshop)
                         {
-                            if (WorkshopUI.touch) { } else WorkshopUI.current.stockText.text = Game.FancyNumbers(stock);
+                            if (!WorkshopUI.touch) WorkshopUI.current.stockText.text = Game.FancyNumbers(stock);
                             if (WorkshopUI.current.arrowImg.gameObject.activeInHierarchy) WorkshopUI.current.arrowImg.fillAmount = 0f;
                         }
                         if (row.timeImg.gameObject.activeInHierarchy) row.timeImg.fillAmount = 0;
