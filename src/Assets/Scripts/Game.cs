@@ -339,22 +339,22 @@ public class Game : MonoBehaviour
 		}
 		else if (f >= 60 && f < 3600)
 		{
-			string sSt = null;
-			string s1S = null;
+			string secString = null;
+			string minString = null;
 			int min = (int) f / 60;
 			int sec = (int) f - min * 60;
 			if (min >= 10)
-				s1S = min.ToString ();
+				minString = min.ToString ();
 			else
-				s1S = "0" + min;
+				minString = "0" + min;
 
 			if (sec >= 10)
-				sSt = sec.ToString ();
+				secString = sec.ToString ();
 			else
-				sSt = "0" + sec;
+				secString = "0" + sec;
 
 
-			return  "00:"+s1S+":"+sSt;
+			return  "00:"+minString+":"+secString;
 		}
 		else
 		{
